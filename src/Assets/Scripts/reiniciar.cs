@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class reiniciar : MonoBehaviour
+{
+    void Reiniciar(){
+        SceneManager.LoadScene(SceneManager.GetActiveScene().name);
+    }
+}
