@@ -20,6 +20,8 @@ public static class Engine
 
     internal static IEnumerable<GameObject> Live() => objects.Where(g => !g.destroyed);
 
+    internal static IEnumerable<T> Live<T>() => Live().SelectMany(g => g.components).OfType<T>();
+
     static bool Alive(Component component) => !component.gameObject.destroyed;
 
     // a new run of the program: no objects, no time
@@ -39,7 +41,7 @@ public static class Engine
     {
         SceneManagement.SceneManager.Load();
         frame++;
-        var behaviours = Live().SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
+        var behaviours = Live<MonoBehaviour>().ToList();
         var resumed = coroutines.ToList();
         foreach (var b in behaviours)
             if (!b.started && Alive(b)) { b.started = true; Call(b, "Start"); }
@@ -66,7 +68,7 @@ public static class Engine
     // OnTriggerEnter goes to both objects when two colliders begin to overlap
     static void Triggers()
     {
-        var colliders = Live().SelectMany(g => g.components).OfType<Collider>().ToList();
+        var colliders = Live<Collider>().ToList();
         var now = new HashSet<(Collider, Collider)>();
         for (int i = 0; i < colliders.Count; i++)
             for (int j = i + 1; j < colliders.Count; j++)

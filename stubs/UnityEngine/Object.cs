@@ -34,7 +34,7 @@ public class Object
 
     public static void DontDestroyOnLoad(GameObject target) => target.kept = true;
 
-    public static T FindObjectOfType<T>() where T : Object => Engine.Live().SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+    public static T FindObjectOfType<T>() where T : Object => Engine.Live<T>().FirstOrDefault();
 }
 
 public class GameObject : Object
