@@ -42,7 +42,8 @@ public class GameTests
     // a bar of barreras[index] (azul, amarilla, rosa) meets the player in the next frame
     static void Hit(int index)
     {
-        Object.Instantiate(Find<NeonSpawnerManager>().barreras[index], Find<PlayerController>().transform.position, Find<PlayerController>().transform.rotation);
+        var jugador = Find<PlayerController>().transform;
+        Object.Instantiate(Find<NeonSpawnerManager>().barreras[index], jugador.position, jugador.rotation);
         Engine.Frame();
     }
 
